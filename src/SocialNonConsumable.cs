@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// A non-consumable with no fields of its own beyond the base item.
+/// </summary>
+[Serializable]
+public class SocialNonConsumable : GCNonConsumableGameItem 
+{
+    public override string EditorItemTypeName
+    {
+        get { return "Social"; }
+    }
+}  

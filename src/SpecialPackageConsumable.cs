@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// A currency item; its reward fields come from BeanConsumableGameItem.
+/// </summary>
+[Serializable]
+public class SpecialPackageConsumable : BeanConsumableGameItem
+{
+    public override string EditorItemTypeName
+    {
+        get { return "Currencies/SpecialPackage"; }
+    }
+}

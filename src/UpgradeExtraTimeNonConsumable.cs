@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// An upgrade non-consumable with no fields of its own.
+/// </summary>
+[Serializable]
+public class UpgradeExtraTimeNonConsumable : GCNonConsumableGameItem
+{
+    public override string EditorItemTypeName
+    {
+        get { return "Upgrades/Extra Time"; }
+    }
+}

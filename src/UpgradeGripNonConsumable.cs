@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// An upgrade non-consumable with no fields of its own.
+/// </summary>
+[Serializable]
+public class UpgradeGripNonConsumable : GCNonConsumableGameItem
+{
+    public override string EditorItemTypeName
+    {
+        get { return "Upgrades/Grip"; }
+    }
+}
