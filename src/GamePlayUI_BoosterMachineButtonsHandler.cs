@@ -15,7 +15,10 @@ public enum BoosterMachineButtonType
     TIME_FREEZE,
     GLIDE,
     TURBO_BOOST,
-    JUMPER
+    JUMPER,
+    Gem,
+    Token,
+    Advert
 }
 /// <summary>
 /// Groups the buttons and icons for one booster. BoosterTokenManager is optional and stays null

@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// Names one catalogue item by its ID.
+/// </summary>
+[Serializable]
+public class GCGameItemReference
+{
+    public string m_itemID;
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// The store's non-consumable items.
+/// </summary>
+[Serializable]
+public class NonConsumableItems
+{
+    public GCGameItemReference RemoveAds;
+    public GCGameItemReference VipPass;
+}
