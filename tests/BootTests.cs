@@ -7,41 +7,8 @@ using Xunit;
 /// <summary>
 /// The first job: the game starts through GameBoot, and the item rules every job rests on.
 /// </summary>
-public class BootTests : IDisposable
+public class BootTests : GameTest
 {
-    private readonly string m_dataFolder = Path.Combine(Path.GetTempPath(), "program-tests-" + Guid.NewGuid().ToString("N"));
-
-    public BootTests()
-    {
-        Environment.SetEnvironmentVariable("PROGRAM_PERSISTENT_DATA_PATH", m_dataFolder);
-    }
-
-    public void Dispose()
-    {
-        EngineLoop.Reset();
-        if (Directory.Exists(m_dataFolder))
-        {
-            Directory.Delete(m_dataFolder, true);
-        }
-    }
-
-    private static GCStartUpManager StartGame()
-    {
-        EngineLoop.Reset();
-        GCStartUpManager startUpManager = GameBoot.Start();
-        for (int i = 0; i < 10 && !startUpManager.StartupFinished; i++)
-        {
-            EngineLoop.AdvanceFrame(1f / 60f);
-        }
-
-        return startUpManager;
-    }
-
-    private static GameItemsConfig Items
-    {
-        get { return ServiceLocator.GetService<GameConfigService>().GameItemConfig; }
-    }
-
     [Fact]
     public void StartupFinishesAndAGoldAwardSurvivesARestart()
     {
