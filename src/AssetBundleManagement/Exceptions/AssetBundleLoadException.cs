@@ -17,7 +17,7 @@ namespace AssetBundleManagement.Exceptions
         
         private static string FormatMessage(List<string> a_assetbundleNames)
         {
-            return "Asset Bundles '" + a_assetbundleNames + "'.  Make sure the AssetBundle exists in the streaming assets folder and in the cloud if remote and is configured and named correctly in the AssetBundleGroupConfig.";
+            return "Asset Bundles '" + string.Join(", ", a_assetbundleNames) + "'.  Make sure the AssetBundle exists in the streaming assets folder and in the cloud if remote and is configured and named correctly in the AssetBundleGroupConfig.";
         }
     }
 }
