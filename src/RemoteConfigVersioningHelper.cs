@@ -102,7 +102,8 @@ public class RemoteConfigVersioningHelper
             {
                 VersionUpdated(a_onNewAppVersion);
                 // Stores this launch's start as the new reference time for the fetch comparison.
-                PlayerPrefs.SetString(c_lastUpdateDateTimeSaveKey, GetAppStartTime().ToString(CultureInfo.InvariantCulture));
+                s_lastUpdateDateTime = GetAppStartTime();
+                PlayerPrefs.SetString(c_lastUpdateDateTimeSaveKey, s_lastUpdateDateTime.ToString(CultureInfo.InvariantCulture));
                 Debug.Log($"AssetBundleVersioningHelper - CheckForAppUpdate - non matching version");
             }
         }
