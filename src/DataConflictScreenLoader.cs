@@ -81,11 +81,12 @@ public class DataConflictScreenLoader : MonoBehaviour
     {
         GameData cloudData = ArgoManager.Instance.CloudUser.gameData;
 
-        // A cloud user with no game data is compared as an empty item set.
+        // A cloud user with no game data is compared as an empty item set and a new player.
         if (cloudData == null)
         {
             cloudData = new GameData();
             cloudData.UserItemsData = new UserItemsData();
+            cloudData.GamePlayerData = new GamePlayerData();
         }
 
         UserItemsData cloudItemsData = cloudData.UserItemsData;

@@ -1,7 +1,8 @@
 // Stand-in for the studio's leaderboard client of the Argo server (the game's own leaderboards).
 // The server's leaderboards are the file argo_leaderboards.json in Application.persistentDataPath:
 // a JSON object from leaderboard kind ("WEEKLY", "FRIENDS") to its entries
-// ([{"name": "...", "score": 0}]). The kinds present are the leaderboard configs.
+// ([{"name": "...", "score": 0}]). The kinds present are the leaderboard configs. The server answers
+// at once unless a test holds its answers (HoldAnswers) to play a slow one.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +23,8 @@ namespace PriraRen.Skeleton.Scores.Providers
         public const string c_localPlayerName = "local_player";
 
         private readonly Dictionary<ScoreTypeEnum, LeaderboardData> m_leaderboards = new Dictionary<ScoreTypeEnum, LeaderboardData>();
+        private bool m_answersHeld;
+        private bool m_scoresAsked;
 
         /// <summary>
         /// Raised when a load has ended (CurrentStatus is COMPLETE or a failure).
@@ -32,6 +35,20 @@ namespace PriraRen.Skeleton.Scores.Providers
         /// The state of the last load.
         /// </summary>
         public LeaderboardStatusEnum CurrentStatus { get; private set; }
+
+        /// <summary>
+        /// Test hook that plays a slow server: while held, a scores load stays LOADING (no status
+        /// event); releasing the hold lets the server answer a load asked meanwhile.
+        /// </summary>
+        public void HoldAnswers(bool a_hold)
+        {
+            m_answersHeld = a_hold;
+            if (!a_hold && m_scoresAsked)
+            {
+                m_scoresAsked = false;
+                LoadLeaderboardScores();
+            }
+        }
 
         /// <summary>
         /// Loads the leaderboards the server has, then their scores. CONFIG_FAILED when the server
@@ -67,6 +84,11 @@ namespace PriraRen.Skeleton.Scores.Providers
         public void LoadLeaderboardScores()
         {
             CurrentStatus = LeaderboardStatusEnum.LOADING;
+            if (m_answersHeld)
+            {
+                m_scoresAsked = true;
+                return;
+            }
 
             Dictionary<string, List<LeaderboardData.LeaderboardEntry>> server = ReadServer();
             if (server == null)
