@@ -358,6 +358,14 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// A bool parameter's value; for a trigger, true while it is set.
+        /// </summary>
+        public bool GetBool(int a_id)
+        {
+            return m_triggers.Contains(a_id) || (m_bools.TryGetValue(a_id, out bool value) && value);
+        }
+
+        /// <summary>
         /// Rebinds the animated properties; parameters go back to their defaults.
         /// </summary>
         public void Rebind()
