@@ -8,6 +8,7 @@ using Firebase.RemoteConfig;
 using I2.Loc;
 using IxvoVia.Adverts.AdvertRequests;
 using IxvoVia.DeepLinking;
+using IxvoVia.PopupManager;
 using PriraRen.Skeleton;
 using PriraRen.Skeleton.Analytics.Managers;
 using UnityEngine;
@@ -117,13 +118,30 @@ public class BootJobsTests : GameTest
     }
 
     [Fact]
+    public void BootedNotificationActionsRedirectOrReportAnInvalidCode()
+    {
+        NotificationActionManager manager = StartGame().GetComponent<NotificationActionManager>();
+        List<object> shopOpened = new List<object>();
+        ServiceLocator.GetService<MessageService>().Subscribe("SHOW_SHOP_PANEL", a_data => shopOpened.Add(a_data.Length));
+
+        manager.ReceiveNotificationData(new Dictionary<string, string> { { "REDIRECT_SHOW_SHOP_PANEL", "" } }, NotificationType.REMOTE);
+        Assert.Single(shopOpened);
+        Assert.Null(PopUpManager.Instance.CurrentPopUp);
+
+        manager.ReceiveNotificationData(new Dictionary<string, string> { { "PROMOCODE_FREE10", "" } }, NotificationType.REMOTE);
+        Assert.Equal("Invalid code", PopUpManager.Instance.CurrentPopUp.TitleText);
+        PopUpManager.Instance.PressSecondButton();
+        Assert.Null(PopUpManager.Instance.CurrentPopUp);
+    }
+
+    [Fact]
     public void NotificationDataIsQueuedUntilStartupThenRoutedByKey()
     {
         s_handled.Clear();
         EngineLoop.Reset();
         GCStartUpManager startUpManager = GameBoot.Start();
         NotificationActionManager manager = startUpManager.GetComponent<NotificationActionManager>();
-        GetField<List<AbstractNotificationAction>>(manager, "m_actions").AddRange(new[] { Action("REDIRECT_"), Action("PROMOCODE_"), Action("settings") });
+        SetField(manager, "m_actions", new List<AbstractNotificationAction> { Action("REDIRECT_"), Action("PROMOCODE_"), Action("settings") });
         SetField(manager, "m_invalidCodeAction", Action("invalid"));
 
         manager.ReceiveNotificationData(new Dictionary<string, string> { { "PROMOCODE_FREE10", "a" } }, NotificationType.REMOTE);
