@@ -212,7 +212,7 @@ public class BoosterMachineManager : MonoBehaviour
     {
         for (int i = m_currentBoosterIconIndex; i >= 0; i--)
         {
-            a_boosterGameObjects[m_currentBoosterIconIndex].gameObject.SetActive(a_state);
+            a_boosterGameObjects[i].gameObject.SetActive(a_state);
         }
 
         // Moves later icon, sprite and trigger lookups on to the next slot.

@@ -84,7 +84,7 @@ public class LostPackageManager : MonoBehaviour
 		}
 		m_hasSpawned = true;
 
-		if (m_lockState != LockState.AVAILABLE)
+		if (m_lockState != LockState.UNLOCKED)
 		{
 			return;
 		}

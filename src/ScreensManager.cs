@@ -40,7 +40,7 @@ public class ScreensManager
     {
         // Removes the current screen and returns the new top without removing it, so that screen
         // becomes the current one.
-        if (m_stackOfVisitedScreens.Count > 0)
+        if (m_stackOfVisitedScreens.Count > 1)
         {
             //Remove the current screen (the topmost one) and get the previous screen 
             m_stackOfVisitedScreens.Pop();

@@ -183,6 +183,23 @@ public class BoosterTests : GameTest
     }
 
     [Fact]
+    public void IconStackingSetsEveryIconFromTheCurrentOneDown()
+    {
+        StartGame();
+        BoosterMachineManager machine = Create<BoosterMachineManager>();
+        List<GameObject> icons = Enumerable.Range(0, 3).Select(i => new GameObject("icon" + i)).ToList();
+        icons.ForEach(i => i.SetActive(false));
+
+        machine.SetCurrentBoosterIconIndex(2);
+        machine.SetBoosterIconStackingState(true, icons);
+        Assert.Equal(new[] { true, true, true }, icons.Select(i => i.activeSelf));
+        icons[1].SetActive(false);
+        machine.SetCurrentBoosterIconIndex(2);
+        machine.SetBoosterIconStackingState(false, icons);
+        Assert.Equal(new[] { false, false, false }, icons.Select(i => i.activeSelf));
+    }
+
+    [Fact]
     public void TokenRefillGrantsPeriodsAndCarriesLeftover()
     {
         StartGame();

@@ -202,6 +202,11 @@ public class CloudTests : GameTest, IDisposable
         ArgoManager.Instance.SyncUser();
         m_loader.CheckDataConflict();
         Assert.Equal("500 0 20 0 3 1 1 0", string.Join(" ", Rows.Select(r => r.m_valueText.text)));
+
+        // Choosing it: the device takes a new player's data.
+        Click("m_selectCloudDataButton");
+        Assert.Equal("1 0 0 1 False", m_resolved + " " + Items.GetNumConsumableOwned<GoldConsumable>() + " " + Items.GetNumConsumableOwned<GemConsumable>()
+            + " " + Player.GetPlayerLevel() + " " + Items.IsItemOwned("skin_common"));
     }
 
     private static AppScoreProvider Provider

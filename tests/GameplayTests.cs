@@ -250,6 +250,15 @@ public class GameplayTests : GameTest
         Assert.Equal(GameState.MENU_LEADERBOARD, screens.GetPreviousScreenFromStack().m_gameState);
         Assert.Equal(GameState.MENU_LEADERBOARD, screens.RemoveScreenFromStack().m_gameState);
         Assert.Equal(GameState.MENU_SETTINGS, screens.GetLatestScreenFromStack().m_gameState);
+
+        // Back from the last screen: it stays and is returned.
+        while (screens.StackOfVisitedScreens.Count > 1)
+        {
+            screens.GetPreviousScreenFromStack();
+        }
+
+        Assert.Equal(screens.StackOfVisitedScreens.Peek().m_gameState, screens.GetPreviousScreenFromStack().m_gameState);
+        Assert.Single(screens.StackOfVisitedScreens);
     }
 
     [Fact]

@@ -87,11 +87,11 @@ public class LootShopTests : GameTest
     {
         StartGame();
         Own("lost_package_slot");
-        Own("lost_package", 5);
+        Own("lost_package", 4);
         Balance.LostBoxChallengeSpawnChancePercentage = 1f;
         LostPackageManager manager = LostPackages();
         VehicleManager vehicle = Create<VehicleManager>();
-        Assert.Equal(LockState.AVAILABLE, manager.GetLockState());
+        Assert.Equal(LockState.UNLOCKED, manager.GetLockState());
 
         manager.SpawnLostPackage();
         LostPackage package = Object.FindObjectOfType<LostPackage>();
@@ -105,7 +105,8 @@ public class LootShopTests : GameTest
         Assert.False(package.gameObject.activeSelf);
         manager.ProcessDelivered();
         manager.ProcessDelivered();
-        Assert.Equal("6/5", manager.GetLostPackageWidgetText());
+        Assert.Equal("5/5", manager.GetLostPackageWidgetText());
+        Assert.Equal(LockState.AVAILABLE, manager.GetLockState());
 
         List<object> messages = new List<object>();
         MessageService messageService = ServiceLocator.GetService<MessageService>();
@@ -135,18 +136,19 @@ public class LootShopTests : GameTest
         Assert.Equal(LockState.UNAVAILABLE, manager.GetLockState());
         Own("lost_package_slot");
         Assert.Equal(LockState.LOCKED, manager.GetLockState());
+
+        // LOCKED: nothing shows, and the level's one roll is used up.
+        manager.SpawnLostPackage();
         Player.Data.LostBoxChallengeState = (int)LockState.UNLOCKED;
         Assert.Equal(LockState.UNLOCKED, manager.GetLockState());
-
-        // Not AVAILABLE: nothing shows, nothing is claimed, and the level's one roll is used up.
-        manager.SpawnLostPackage();
-        manager.ClaimChallenge(LockState.UNLOCKED);
-        Assert.Equal((int)LockState.UNLOCKED, Player.Data.LostBoxChallengeState);
-        Own("lost_package", 5);
-        manager.UpdateLockState();
         manager.SpawnLostPackage();
         Assert.Null(Object.FindObjectOfType<LostPackage>());
 
+        // Collecting: nothing is claimed; no spawn point or a failed roll uses the level up.
+        manager.ClaimChallenge(LockState.UNLOCKED);
+        Assert.Equal((int)LockState.UNLOCKED, Player.Data.LostBoxChallengeState);
+        manager.Reset();
+        manager.SpawnLostPackage();
         manager.Reset();
         PlaceSpawnPoint();
         Balance.LostBoxChallengeSpawnChancePercentage = 0f;
@@ -155,11 +157,35 @@ public class LootShopTests : GameTest
         manager.SpawnLostPackage();
         Assert.Null(Object.FindObjectOfType<LostPackage>());
         manager.ProcessDelivered();
-        Assert.Equal(5, Items.GetNumConsumableOwned<LostPackageConsumable>());
+        Assert.Equal(0, Items.GetNumConsumableOwned<LostPackageConsumable>());
 
+        // AVAILABLE: no more packages show until the challenge is claimed.
+        Own("lost_package", 5);
+        manager.UpdateLockState();
         manager.Reset();
+        PlaceSpawnPoint();
         manager.SpawnLostPackage();
         Assert.Null(Object.FindObjectOfType<LostPackage>());
+    }
+
+    [Fact]
+    public void PackagesSpawnAboutOneLevelInFourWhileCollectingFromNone()
+    {
+        StartGame();
+        Own("lost_package_slot");
+        LostPackageManager manager = LostPackages();
+        Balance.LostBoxChallengeSpawnChancePercentage = 0.25f;
+        Assert.Equal(LockState.UNLOCKED, manager.GetLockState());
+        int spawned = 0;
+        for (int level = 0; level < 60; level++)
+        {
+            manager.Reset();
+            PlaceSpawnPoint();
+            manager.SpawnLostPackage();
+            spawned += Object.FindObjectOfType<LostPackage>() != null ? 1 : 0;
+        }
+
+        Assert.InRange(spawned, 3, 30);
     }
 
     [Fact]

@@ -151,6 +151,12 @@ namespace PriraRen.Skeleton.Argo
         /// </summary>
         public void ResolveConflictToCloud()
         {
+            // A server copy without game data is kept as a new player's data.
+            if (CloudUser.gameData == null)
+            {
+                CloudUser.gameData = new GameData { UserItemsData = new UserItemsData(), GamePlayerData = new GamePlayerData() };
+            }
+
             UnityEngine.Object.FindObjectOfType<AbstractArgoDataHelper>().SetDataFromCloud(CloudUser);
             Debug.Log("ArgoManager - server data loaded onto the device");
         }
