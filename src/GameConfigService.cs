@@ -14,6 +14,6 @@ public class GameConfigService : ElveDorGameConfigManager
 
     private void Awake()
     {
-        GameItemConfig.Init();
+        GameItemConfig.Init(ServiceLocator.GetService<GameBalanceService>().Data.StartingBoosterTokens);
     }
 }

@@ -81,11 +81,12 @@ public class GameItemsConfig : ScriptableObject
     }
 
     /// <summary>
-    /// Reads the catalogue from Data/items.json and the owned items saved before (none on a first
-    /// run). The catalogue file holds "ShopConfigs" (ShopConfig entries) and "Items": each entry
-    /// names the item's class in "Class" beside the item's serialized fields.
+    /// Reads the catalogue from Data/items.json and the owned items saved before; on a first run
+    /// the player owns a_startingBoosterTokens booster tokens and nothing else. The catalogue
+    /// file holds "ShopConfigs" (ShopConfig entries) and "Items": each entry names the item's
+    /// class in "Class" beside the item's serialized fields.
     /// </summary>
-    public void Init()
+    public void Init(int a_startingBoosterTokens)
     {
         m_items.Clear();
         m_shopConfigs.Clear();
@@ -104,6 +105,11 @@ public class GameItemsConfig : ScriptableObject
 
         m_userItemsData = new DataFactory<UserItemsData>(c_userItemsFileName);
         m_userItemsData.Data.Init(m_items);
+        if (m_userItemsData.IsNew)
+        {
+            m_userItemsData.Data.AddItemQuantity(typeof(BoosterTokenConsumable) + string.Empty, a_startingBoosterTokens);
+            Save(false);
+        }
     }
 
     #region Queries

@@ -58,8 +58,10 @@ public class LootTableDataAsset : ScriptableObject
         /// Picks one catalogue item at random, each entry with a chance in proportion to its
         /// weight, among the entries the player can get: those whose MinLevel is at most
         /// a_playerLevel, leaving out non-consumables that are owned or already in a_alreadyRolled
-        /// (consumables can come again). Null when no entry is left. The other arguments are what
-        /// every roll is given; the pick does not depend on them.
+        /// (consumables can come again). When none is left, an owned or rolled item of the level
+        /// comes again, so every roll gives an item; a level below every entry's counts as the
+        /// lowest entry level. The other arguments are what every roll is given; the pick does
+        /// not depend on them.
         /// </summary>
         public GCGameItemBase GetLootTableItem(GameItemsConfig a_itemConfig, GameBalanceData a_balance, string a_guid,
             LevelupRewardData a_levelupRewardData, int a_playerLevel, List<LootResult> a_alreadyRolled)
@@ -80,6 +82,11 @@ public class LootTableDataAsset : ScriptableObject
                 }
 
                 candidates.Add(entry);
+            }
+
+            if (candidates.Count == 0)
+            {
+                candidates = Entries.Where(entry => entry.MinLevel <= Math.Max(a_playerLevel, Entries.Min(other => other.MinLevel))).ToList();
             }
 
             int totalWeight = candidates.Sum(entry => entry.Weight);

@@ -144,7 +144,6 @@ public class BoosterTests : GameTest
         Assert.True(m_sent.ContainsKey("SFX_PLAY_PURCHASE"));
         assertGranted(0, BoosterMachineButtonType.Gem);
 
-        Wallet.GiveBoosterToken(3);
         tokenManager.GetBoosterTokenItem("FULL");
         machine.CraftPowerUp(container(BoosterMachineButtonType.Token));
         Assert.Equal(2, Items.GetNumConsumableOwned<BoosterTokenConsumable>());
@@ -164,6 +163,7 @@ public class BoosterTests : GameTest
     {
         StartGame();
         BoosterMachineManager machine = Create<BoosterMachineManager>(c => SetField(c, "m_boosterMachineButtonsUIItemBuilder", UI<BoosterMachineButtonsUIItemBuilder>()));
+        Wallet.SpendAmountOfItem<BoosterTokenConsumable>(3, Origin.PURCHASE_BOOSTER);
         Button token = UI<Button>(), advert = UI<Button>(), gem = UI<Button>(), go = UI<Button>();
         GameObject icon = new GameObject("icon");
         icon.SetActive(false);
@@ -200,12 +200,28 @@ public class BoosterTests : GameTest
     }
 
     [Fact]
+    public void ANewPlayerStartsFullOnceAndASpendStartsTheRefill()
+    {
+        StartGame();
+        BoosterTokenManager manager = TokenManager();
+        BoosterTokenUIDataItem item = manager.GetBoosterTokenItem("FULL");
+        Assert.Equal("3 True FULL", item.NumTokens + " " + item.IsFull + " " + item.RemainingTime);
+
+        Wallet.SpendAmountOfItem<BoosterTokenConsumable>(1, Origin.PURCHASE_BOOSTER);
+        manager.SetBoosterTokenTimer();
+        Assert.True(Player.Data.BoosterTokenTimerEnabled);
+        Frames(1);
+        StartGame();
+        Assert.Equal(2, Items.GetNumConsumableOwned<BoosterTokenConsumable>());
+    }
+
+    [Fact]
     public void TokenRefillGrantsPeriodsAndCarriesLeftover()
     {
         StartGame();
         BoosterTokenManager manager = TokenManager();
         Action<long> startedAgo = a_ticks => Player.Data.BoosterTokenStartTime = DateTime.UtcNow.ToFileTime() - a_ticks;
-        Wallet.GiveBoosterToken(1);
+        Wallet.SpendAmountOfItem<BoosterTokenConsumable>(2, Origin.PURCHASE_BOOSTER);
 
         manager.SetBoosterTokenTimer();
         Assert.False(Player.Data.BoosterTokenTimerEnabled);

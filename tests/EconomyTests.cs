@@ -97,7 +97,7 @@ public class EconomyTests : GameTest
         Panel.Award5SuspensionUpgradeToken();
         Panel.Award5HandlingUpgradeToken();
         Panel.Award1BoosterToken();
-        Assert.Equal(new[] { 6000, 105, 1, 5, 6, 5, 1 }, new[] { "Gold", "Gem", "TokenEngine", "TokenGrip", "TokenSuspension", "TokenHandling",
+        Assert.Equal(new[] { 6000, 105, 1, 5, 6, 5, 4 }, new[] { "Gold", "Gem", "TokenEngine", "TokenGrip", "TokenSuspension", "TokenHandling",
             "BoosterToken" }.Select(t => Items.GetData().GetItemQuantity(t + "Consumable")));
 
         Panel.AwardAllWheels();

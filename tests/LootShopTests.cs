@@ -52,6 +52,24 @@ public class LootShopTests : GameTest
     }
 
     [Fact]
+    public void EveryBoxTypeOpensAndGrantsItsRolls()
+    {
+        StartGame();
+        LootBoxManager manager = Create<LootBoxManager>();
+        LootTableDataAsset tables = LootTables();
+        RewardConsumable bundle = Items.GetItem<RewardConsumable>("loot_reward_bundle");
+        Assert.All(Enum.GetValues<LootBoxType>(), a_type => Assert.False(manager.IsEverythingOwned(a_type, tables)));
+        foreach (LootBoxType type in Enum.GetValues<LootBoxType>())
+        {
+            List<LootResult> results = manager.GetLootItems(type, tables, null);
+            Assert.All(results, a_result => Assert.NotNull(a_result.Item));
+            manager.BundleAndPurchaseItems(results, type);
+            Assert.Equal(results.Where(a_result => !a_result.HasAd).Select(a_result => a_result.Item.ID), bundle.BundleItemsData.Select(a_data => a_data.ItemID));
+            Assert.NotEmpty(bundle.BundleItemsData);
+        }
+    }
+
+    [Fact]
     public void RollsSkipOwnedAndRolledItemsAndRespectTheLevel()
     {
         StartGame();
@@ -69,7 +87,10 @@ public class LootShopTests : GameTest
 
         List<LootResult> results = manager.GetLootItems(LootBoxType.DECORATORS_TOOLBOX, tables, null);
         Assert.Equal("skin_rare", results[0].Item.ID);
-        Assert.Null(results[1].Item);
+        // Nothing new is left for the second roll: an owned item of the level comes again.
+        Assert.Matches("_(common|rare)$", results[1].Item.ID);
+        Assert.Equal(3, manager.GetUIDataItems(results, Create<LootUIItemBuilder>()).Count);
+        manager.BundleAndPurchaseItems(results, LootBoxType.DECORATORS_TOOLBOX);
         Assert.True(manager.IsEverythingOwned(LootBoxType.TUTORIAL_BOX, tables));
 
         Player.Data.PlayerLevel = 3;

@@ -27,8 +27,14 @@ namespace PriraRen.Util
             if (Data == null)
             {
                 Data = new T();
+                IsNew = true;
             }
         }
+
+        /// <summary>
+        /// True when nothing was saved before, so the data was created new.
+        /// </summary>
+        public bool IsNew { get; private set; }
 
         /// <summary>
         /// The data; changes to it are kept once Save is called.
