@@ -28,7 +28,7 @@ public class AssetBundleConfigFileUtility : MonoBehaviour
     private void Awake()
     {
         m_assetBundleDataPath =
-            Path.Combine(Application.dataPath, "/Editor/AssetBundleData/FireBase/");
+            Path.Combine(Application.dataPath, "Editor/AssetBundleData/FireBase/");
     }
     
 
@@ -54,7 +54,7 @@ public class AssetBundleConfigFileUtility : MonoBehaviour
         var path = Path.Combine(Application.persistentDataPath, c_bundleConfigFilename);
         FixLoadPath(ref path);
         
-        UnityWebRequest www = UnityWebRequest.Get(path);
+        using UnityWebRequest www = UnityWebRequest.Get(path);
         
         // Blocks the calling thread until the request finishes.
         www.SendWebRequest();
@@ -79,7 +79,7 @@ public class AssetBundleConfigFileUtility : MonoBehaviour
         var path = Path.Combine(Application.persistentDataPath, c_bundleConfigUrlFilename);
         FixLoadPath(ref path);
         
-        UnityWebRequest www = UnityWebRequest.Get(path);
+        using UnityWebRequest www = UnityWebRequest.Get(path);
         
         www.SendWebRequest();
 
@@ -125,7 +125,7 @@ public class AssetBundleConfigFileUtility : MonoBehaviour
         if (m_www.isDone)
         {
         
-            var data = JsonUtility.FromJson<AssetBundleConfigFile>(m_www.text);
+            var data = JsonUtility.FromJson<AssetBundleConfigFile>(m_www.text) ?? new AssetBundleConfigFile();
 
             DownloadComplete(data);
         }

@@ -128,8 +128,12 @@ public class DelayedAction : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
-        // Disabling drops every pending action without calling it.
-        ClearAll();
+        // Disabling the singleton drops every pending action without calling it. A second instance
+        // destroying itself leaves the shared state alone.
+        if (DelayedActionSingleton == this)
+        {
+            ClearAll();
+        }
     }
 
     /// <summary>

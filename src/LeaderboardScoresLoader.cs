@@ -66,8 +66,8 @@ public class LeaderboardScoresLoader : MonoBehaviour
 
     private void LoadHandler()
     {
-        // Status events that come before any Load are ignored.
-        if (m_callback == null)
+        // Status events that come before any Load, or while the global tab is shown, are ignored.
+        if (m_callback == null || m_leaderboardTab == LeaderboardTabs.GLOBAL)
         {
             return;
         }

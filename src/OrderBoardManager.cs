@@ -147,6 +147,10 @@ public class OrderBoardManager : MonoBehaviour
         }
 
         WorkOrderData workOrderData = GetNewWorkOrder(a_levelupRewardData);
+        if (workOrderData == null)
+        {
+            return false;
+        }
 
         playerSlotData.SetWorkOrder(workOrderData.ID);
         Stack stack = a_stackManager.GetStackByID(workOrderData.StackID);

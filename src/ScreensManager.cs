@@ -48,7 +48,7 @@ public class ScreensManager
         }
 
         Debug.LogError("Screen stack is null, you shouldn't have been able to go 'back' in this game state");
-        return m_stackOfVisitedScreens.Peek();
+        return m_stackOfVisitedScreens.Count > 0 ? m_stackOfVisitedScreens.Peek() : default(Screen);
     }
 
     #endregion

@@ -39,6 +39,6 @@ public class StoreIAPRequestItem : BeanConsumableGameItem
 
     public override string EditorItemTypeName
     {
-        get { return "Restored Purchase Item"; }
+        get { return "Store IAP Request Item"; }
     }
 }  

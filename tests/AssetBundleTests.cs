@@ -123,7 +123,7 @@ public class AssetBundleTests : GameTest
         loader.LoadBundle(m_dataFolder, "absent", c_hash, 0, (a_bundle, a_type) => events.Add("ready"), a_ok => events.Add("complete"));
         Frames(1);
 
-        Assert.Equal(new[] { "error absent", "error null bundle" }, events);
+        Assert.Equal(new[] { "error absent", "null bundle configdata" }, events);
     }
 
     [Fact]

@@ -259,6 +259,9 @@ public class GameplayTests : GameTest
 
         Assert.Equal(screens.StackOfVisitedScreens.Peek().m_gameState, screens.GetPreviousScreenFromStack().m_gameState);
         Assert.Single(screens.StackOfVisitedScreens);
+
+        // Back with no screen visited: no state to go to.
+        Assert.Equal(GameState.NONE, new ScreensManager().GetPreviousScreenFromStack().m_gameState);
     }
 
     [Fact]
@@ -291,6 +294,12 @@ public class GameplayTests : GameTest
         delayed.gameObject.SetActive(true);
         Frames(3, 0.04f);
         Assert.Equal(2, fired.Count);
+
+        // A second instance destroys itself and leaves the singleton's pending actions alone.
+        DelayedAction.Add(GameState.VIP, 0.1f, () => fired.Add(GameState.VIP));
+        Create<DelayedAction>();
+        Frames(4, 0.04f);
+        Assert.Equal(GameState.VIP, fired[2]);
     }
 
     [Fact]

@@ -160,6 +160,11 @@ public class OrderBoardTests : GameTest
         Assert.Equal(2, board.GetPopulatedSlotAmount());
         Assert.Equal(1, board.GetWorkOrderIndexById("wo_countryside_01"));
         Assert.Equal(-1, board.GetWorkOrderIndexById("wo_city_01"));
+
+        // Every order of the player's level is on the board: the finished timer stays a timer.
+        Slots[2].SetTimer(DateTime.UtcNow.AddSeconds(-901).ToFileTimeUtc());
+        Assert.False(board.FinishedWorkOrderTimer(2, m_levels, m_stacks));
+        Assert.True(Slots[2].IsTimer());
     }
 
     [Fact]

@@ -74,8 +74,7 @@ namespace AssetBundleManagement
                         if (m_downloadErrorHandler != null)
                         {
                             Debug.LogError("downloadErrorHandler: null bundle");
-                            // The second argument here is fixed text, not a_bundleName.
-                            m_downloadErrorHandler("error", "null bundle");
+                            m_downloadErrorHandler("null bundle", a_bundleName);
                         }
 
                         yield break;
