@@ -184,8 +184,6 @@ public class BoosterMachineManager : MonoBehaviour
 
     public bool IsPurchaseButtonsEnabled(LevelupRewardData a_levelupRewardData, GamePlayerService a_gamePlayerService)
     {
-        var currentItem = a_levelupRewardData;
-
         var boostersUnlockable = a_levelupRewardData.GetAvailableBoosters(a_gamePlayerService.GetPlayerLevel());
 
         // Also updates the limit that SetButtonsInteractable reads. With a cap of 3, five
@@ -202,10 +200,10 @@ public class BoosterMachineManager : MonoBehaviour
         return false;
     }
 
-    public int GetBoosterDeliveryTrigger(int[] a_boosterIndex)
+    public int GetBoosterDeliveryTrigger(int[] a_deliveryTriggers)
     {
         // The trigger array is indexed by slot, so it needs one entry per equippable slot.
-        return a_boosterIndex[m_currentBoosterIconIndex];
+        return a_deliveryTriggers[m_currentBoosterIconIndex];
     }
 
     public void SetBoosterIconStackingState(bool a_state, List<GameObject> a_boosterGameObjects)
