@@ -167,23 +167,17 @@ public class BoosterManager : MonoBehaviour
 
     public List<BoosterUIDataItem> GetEquippedBoosterUIItems(List<BoosterUIDataItem> a_boosterList)
     {
-        var boosterEquppedList = a_boosterList.Where(booster => booster.IsEquipped).ToList();
-
-        return boosterEquppedList;
+        return a_boosterList.Where(booster => booster.IsEquipped).ToList();
     }
 
     public List<BoosterUIDataItem> GetUnequippedBoosterUIItems(List<BoosterUIDataItem> a_boosterList)
     {
-        var boosterUnequippedList = a_boosterList.Where(booster => booster.IsEquipped == false).ToList();
-
-        return boosterUnequippedList;
+        return a_boosterList.Where(booster => booster.IsEquipped == false).ToList();
     }
 
     public List<BoosterUIDataItem> GetUsedBoosterUIItems(List<BoosterUIDataItem> a_boosterList)
     {
-        List<BoosterUIDataItem> boosterUsedList = a_boosterList.Where(booster => m_usedBoosters.Contains(booster.Type)).ToList();
-
-        return boosterUsedList;
+        return a_boosterList.Where(booster => m_usedBoosters.Contains(booster.Type)).ToList();
     }
 
     public void SetBoosterValue(BoosterType a_type, float a_value)
@@ -339,9 +333,7 @@ public class BoosterManager : MonoBehaviour
 
     private BoosterUIDataItem GetRandomBooster(List<BoosterUIDataItem> a_boosterList)
     {
-        var nextItem = a_boosterList[UnityEngine.Random.Range(0, a_boosterList.Count)];
-
-        return nextItem;
+        return a_boosterList[UnityEngine.Random.Range(0, a_boosterList.Count)];
     }
 
     public List<BoosterUIDataItem> GetRewardedBoostersUIItems(LevelupRewardData a_levelupRewardData)
