@@ -97,11 +97,9 @@ public class BoosterTokenManager : MonoBehaviour
     {
         long boosterTokenStartTime = m_gamePlayerService.Data.BoosterTokenStartTime;
 
-        var boosterTokenDurationTotalSeconds = m_gameBalanceService.Data.TimeTillNewBoosterToken;
+        var boosterTokenDuration = m_gameBalanceService.Data.TimeTillNewBoosterToken;
 
-        float percentage = TimerUtility.GetTimerPercentage(boosterTokenStartTime, boosterTokenDurationTotalSeconds);
-
-        return percentage;
+        return TimerUtility.GetTimerPercentage(boosterTokenStartTime, boosterTokenDuration);
     }
 
     public void SetBoosterTokenTimer()
