@@ -40,8 +40,7 @@ namespace AssetBundleManagement.ConfigData
         {
             get 
             {
-                var folder = "AssetBundles";
-                return folder;
+                return "AssetBundles";
             }
         }
 
