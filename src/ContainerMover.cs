@@ -133,7 +133,7 @@ public class ContainerMover : MonoBehaviour
         // The level is clamped to the movable item count, so levels past the end stop at the last
         // item.
         a_playerLevel =
-            (int) Mathf.Clamp(a_playerLevel, 0, m_amountOfItemsInContainer);
+            Mathf.Clamp(a_playerLevel, 0, m_amountOfItemsInContainer);
         // For example, level 20 gives 0.4 + 20 × 0.01 = 0.6 seconds. Longer jumps take longer.
         m_transitionTime = m_baseTransitionTime + a_playerLevel * m_moveToTargetTimeMultiplier;
 
