@@ -78,8 +78,7 @@ public class OrderBoardManager : MonoBehaviour
     private List<WorkOrderData> GetPoolOfWorkOrderData(WorkOrderRepository a_workOrderRepository, LevelupRewardData a_levelupRewardData, int a_playerLevel)
     {
         //get all current active work orders
-        List<WorkOrderData> a_currentActiveWorkOrders = GetCurrentActiveWorkOrderData();
-        return a_currentActiveWorkOrders;
+        return GetCurrentActiveWorkOrderData();
     }
 
 
@@ -95,13 +94,12 @@ public class OrderBoardManager : MonoBehaviour
 
     public DateTime GetLongestTimerSlotsDuration()
     {
-        TimeSpan demo = TimeSpan.Zero;
         // Non-timer slots and TimeToWait strings that fail to parse count as zero. Max needs at
         // least one slot. For example, "01:30:00" as the longest wait gives local now plus 90
         // minutes.
-        TimeSpan tmpSpan = m_orderBoardSlotUIData.Max(slot => { TimeSpan tmpDuration = TimeSpan.Zero; if (slot is TimerSlotUIDataItem) TimeSpan.TryParse(((TimerSlotUIDataItem)slot).TimeToWait, out tmpDuration); return tmpDuration; });
+        TimeSpan longestWait = m_orderBoardSlotUIData.Max(slot => { TimeSpan timeToWait = TimeSpan.Zero; if (slot is TimerSlotUIDataItem) TimeSpan.TryParse(((TimerSlotUIDataItem)slot).TimeToWait, out timeToWait); return timeToWait; });
 
-        return DateTime.Now + tmpSpan;
+        return DateTime.Now + longestWait;
     }
 
     public void SetNoWorkOrdersLeftNotification(DateTime a_fireDateTime, LocalisationData a_localisationData)
@@ -348,7 +346,7 @@ public class OrderBoardManager : MonoBehaviour
         {
             if (playerSlotData[i].HasSpecialPackage && playerSlotData[i].IsWorkOrder())
             {
-                return index = i;
+                return i;
             }
         }
 
@@ -357,7 +355,7 @@ public class OrderBoardManager : MonoBehaviour
         {
             if (playerSlotData[i].IsWorkOrder())
             {
-                return index = i;
+                return i;
             }
         }
 
@@ -505,7 +503,7 @@ public class OrderBoardManager : MonoBehaviour
         m_gamePlayerService.Save();
     }
 
-    private void UpdateWorkOrderRecords(string a_workOrderId, bool autoSaveData = true)
+    private void UpdateWorkOrderRecords(string a_workOrderId, bool a_autoSaveData = true)
     {
         if (m_gamePlayerService.Data.WorkOrderRecords == null)
         {
@@ -532,7 +530,7 @@ public class OrderBoardManager : MonoBehaviour
             workOrderRecords.Add(record);
         }
 
-        if(autoSaveData)
+        if(a_autoSaveData)
             m_gamePlayerService.Save();
     }
 }
