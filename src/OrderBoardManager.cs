@@ -104,7 +104,7 @@ public class OrderBoardManager : MonoBehaviour
 
     public void SetNoWorkOrdersLeftNotification(DateTime a_fireDateTime, LocalisationData a_localisationData)
     {
-        m_orderboardNotifications.StartLocalNotification((string)a_localisationData.NewDeliveriesNotificationTitle, (string)a_localisationData.NewDeliveriesNotificationBody, a_fireDateTime, string.Empty, 1);
+        m_orderboardNotifications.StartLocalNotification(a_localisationData.NewDeliveriesNotificationTitle, a_localisationData.NewDeliveriesNotificationBody, a_fireDateTime, string.Empty, 1);
     }
 
     public List<TimerSlotUIDataItem> UpdateTimerSlotItems(DateTime a_now)
