@@ -89,9 +89,9 @@ namespace IxvoVia.DeepLinking
             }
         }
 
-        private void ProcessNotificationData(KeyValuePair<string, string> m_notificationData, NotificationType a_type)
+        private void ProcessNotificationData(KeyValuePair<string, string> a_notificationData, NotificationType a_type)
         {
-            if (string.IsNullOrEmpty(m_notificationData.Key))
+            if (string.IsNullOrEmpty(a_notificationData.Key))
             {
                 return;
             }
@@ -100,8 +100,8 @@ namespace IxvoVia.DeepLinking
             // The key runs up to and including the first underscore: "REDIRECT_shop" gives
             // "REDIRECT_" and "shop". With no underscore, IndexOf returns -1, so the key is empty
             // and the value is the whole key.
-            string key = m_notificationData.Key.Substring(0, m_notificationData.Key.IndexOf("_") + 1);
-            string value = m_notificationData.Key.Substring(m_notificationData.Key.IndexOf("_") + 1);
+            string key = a_notificationData.Key.Substring(0, a_notificationData.Key.IndexOf("_") + 1);
+            string value = a_notificationData.Key.Substring(a_notificationData.Key.IndexOf("_") + 1);
 
             switch (key)
             {
@@ -113,7 +113,7 @@ namespace IxvoVia.DeepLinking
                     break;
                 default:
                     // A key without a known prefix must match an action name exactly.
-                    action = m_actions.Find((item) => { return item.ActionName().Equals(m_notificationData.Key); });
+                    action = m_actions.Find((item) => { return item.ActionName().Equals(a_notificationData.Key); });
                     break;
             }
 
@@ -125,7 +125,7 @@ namespace IxvoVia.DeepLinking
             }
 
             // Passes the text after the prefix together with the raw notification value.
-            action.HandleEventAction(value, m_notificationData.Value);
+            action.HandleEventAction(value, a_notificationData.Value);
         }
     }
 }
