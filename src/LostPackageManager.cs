@@ -102,9 +102,9 @@ public class LostPackageManager : MonoBehaviour
 		// With no placed spawn points the roll is used up and nothing appears.
 		if (m_spawnPoints.Count > 0)
 		{
-			int random = Random.Range (0, m_spawnPoints.Count);
-			Vector3 temp = m_spawnPoints[random];
-			Vector3 spawnPos = new Vector3 (temp.x, temp.y, temp.z);
+			int spawnPointIndex = Random.Range (0, m_spawnPoints.Count);
+			Vector3 spawnPoint = m_spawnPoints[spawnPointIndex];
+			Vector3 spawnPos = new Vector3 (spawnPoint.x, spawnPoint.y, spawnPoint.z);
 
 			m_lostPackage.SetActive (true);
 			m_lostPackage.transform.position = spawnPos;
@@ -148,8 +148,7 @@ public class LostPackageManager : MonoBehaviour
 	{
 		string currentBoxes = m_gameConfigService.GameItemConfig.GetNumConsumableOwned<LostPackageConsumable> ().ToString();
 		// For example, 3 owned out of 10 required gives "3/10".
-		string widgetText = currentBoxes + "/" + m_gameBalanceService.Data.LostBoxChallengeAmount;
-		return widgetText;
+		return currentBoxes + "/" + m_gameBalanceService.Data.LostBoxChallengeAmount;
 	}
 
 	public void ClaimChallenge(LockState a_lockState)
