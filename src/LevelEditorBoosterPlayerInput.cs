@@ -9,7 +9,7 @@ public class LevelEditorBoosterPlayerInput : MonoBehaviour {
     [SerializeField] private List<Sprite> m_buttonIcons;
     [SerializeField] private List<Image> m_buttonImages;
 
-    private int buttonIndex = 0;
+    private int m_buttonIndex = 0;
     /// <summary>
     /// Slots 0 to 2, one for each ActivateBoosterN button method.
     /// </summary>
@@ -43,19 +43,19 @@ public class LevelEditorBoosterPlayerInput : MonoBehaviour {
     void SetBoosterButton(BoosterType a_boosterType)
     {
         // Fills slots in turn, 0, 1, 2, then wraps back to 0.
-        m_boosterButtonType[buttonIndex] = a_boosterType;
-        SetButtonImage(buttonIndex, a_boosterType);
-        buttonIndex++;
-        if (buttonIndex > 2)
+        m_boosterButtonType[m_buttonIndex] = a_boosterType;
+        SetButtonImage(m_buttonIndex, a_boosterType);
+        m_buttonIndex++;
+        if (m_buttonIndex > 2)
         {
-            buttonIndex = 0;
+            m_buttonIndex = 0;
         }
     }
 
-    void SetButtonImage(int buttonIndex, BoosterType a_boosterType)
+    void SetButtonImage(int a_buttonIndex, BoosterType a_boosterType)
     {
         // Icons are indexed by the enum value, so the list order must match BoosterType.
-        m_buttonImages[buttonIndex].sprite = m_buttonIcons[(int)a_boosterType];
+        m_buttonImages[a_buttonIndex].sprite = m_buttonIcons[(int)a_boosterType];
     }
 
     void Update()
