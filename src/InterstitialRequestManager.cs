@@ -13,21 +13,21 @@ public class InterstitialRequestManager : AbstractBootInstance
     /// <summary>
     /// The remote config key for the frequency in seconds of interstitial adverts being shown
     /// </summary>
-    private static PriraRen.Skeleton.Analytics.Managers.RemoteConfigValueManager.RemoteConfigValue m_advertInterstitialFrequency =
-        new PriraRen.Skeleton.Analytics.Managers.RemoteConfigValueManager.RemoteConfigValue("Advert_Interstitial_Frequency", m_defaultInterstitialAdFrequency.ToString());
+    private static PriraRen.Skeleton.Analytics.Managers.RemoteConfigValueManager.RemoteConfigValue s_advertInterstitialFrequency =
+        new PriraRen.Skeleton.Analytics.Managers.RemoteConfigValueManager.RemoteConfigValue("Advert_Interstitial_Frequency", c_defaultInterstitialAdFrequency.ToString());
     
     /// <summary>
     /// The remote config key for the delay in seconds of the initial interstitial ad
     /// </summary>
-    private static PriraRen.Skeleton.Analytics.Managers.RemoteConfigValueManager.RemoteConfigValue m_advertInterstitialSessionDelay =
-    new PriraRen.Skeleton.Analytics.Managers.RemoteConfigValueManager.RemoteConfigValue("Advert_Interstitial_Session_Delay", m_defaultInterstitialAdSessionDelay.ToString());
+    private static PriraRen.Skeleton.Analytics.Managers.RemoteConfigValueManager.RemoteConfigValue s_advertInterstitialSessionDelay =
+    new PriraRen.Skeleton.Analytics.Managers.RemoteConfigValueManager.RemoteConfigValue("Advert_Interstitial_Session_Delay", c_defaultInterstitialAdSessionDelay.ToString());
 
     /// <summary>
     /// Defaults in seconds: 120 between ads and 150 before the first. Their ToString values become
     /// the remote config defaults.
     /// </summary>
-    private const double m_defaultInterstitialAdFrequency = 120;
-    private const double m_defaultInterstitialAdSessionDelay = 150;
+    private const double c_defaultInterstitialAdFrequency = 120;
+    private const double c_defaultInterstitialAdSessionDelay = 150;
     
     /// <summary>
     /// Initialise the managers time delays
@@ -56,10 +56,10 @@ public class InterstitialRequestManager : AbstractBootInstance
     /// <returns>frequency value</returns>
     private double GetInterstitialAdFrequency()
     {
-        double interstitialAdFrequency = m_defaultInterstitialAdFrequency;
+        double interstitialAdFrequency = c_defaultInterstitialAdFrequency;
         // The value starts at the default, so the default is returned if the lookup leaves it
         // unchanged.
-        RemoteConfigManager.Instance.TryGetConfigValue(m_advertInterstitialFrequency, ref interstitialAdFrequency);
+        RemoteConfigManager.Instance.TryGetConfigValue(s_advertInterstitialFrequency, ref interstitialAdFrequency);
 
         return interstitialAdFrequency;
     }
@@ -70,9 +70,9 @@ public class InterstitialRequestManager : AbstractBootInstance
     /// <returns>delay value</returns>
     private double GetInterstitialAdSessionDelay()
     {
-        double interstitialAdDelay = m_defaultInterstitialAdSessionDelay;
+        double interstitialAdDelay = c_defaultInterstitialAdSessionDelay;
         // Same pattern as the frequency: the default of 150 stands unless the lookup replaces it.
-        RemoteConfigManager.Instance.TryGetConfigValue(m_advertInterstitialSessionDelay, ref interstitialAdDelay);
+        RemoteConfigManager.Instance.TryGetConfigValue(s_advertInterstitialSessionDelay, ref interstitialAdDelay);
 
         return interstitialAdDelay;
     }
