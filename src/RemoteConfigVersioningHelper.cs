@@ -135,7 +135,7 @@ public class RemoteConfigVersioningHelper
             {
                 firebaseFetchTime = configInfo.FetchTime;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 Debug.Log($"AssetBundleVersioningHelper - CheckForUpdatedFireBaseConfig - no saved fetch time");
                 return;
