@@ -106,10 +106,9 @@ public class MapDisplay : MonoBehaviour
 
     private void AddMapSection(MapSection a_mapSection)
     {
-        int index = 0;
         GameObject map = Instantiate(m_mapPrefab, m_content);
         // Sibling 0 draws first, so the map sits behind everything else in the content.
-        map.transform.SetSiblingIndex(index);
+        map.transform.SetSiblingIndex(0);
         a_mapSection.Map = map;
     }
 
@@ -136,12 +135,8 @@ public class MapDisplay : MonoBehaviour
             mapRectTransform.sizeDelta = new Vector3(Mathf.Abs(a_mapSection.MapEnd.transform.localPosition.x - a_mapSection.Map.transform.localPosition.x),
                                                      mapRectTransform.sizeDelta.y) + m_mapWidthOffset;
         } else {
-            Transform props = a_mapSection.Rewards[a_mapSection.Rewards.Count - 1].transform;
-            Transform propsPrev = m_mapSections[m_previousMapSectionIndex].Rewards[m_mapSections[m_previousMapSectionIndex].Rewards.Count - 1].transform;
-
             //Map start and MapEnd are not sitting on the edges of the maps due to Map Start having a width and
             //Map End being an object stuck on the end
-            float lastItemWidth = propsPrev.GetComponent<RectTransform>().sizeDelta.x;
 
             //set the X position of the map
             mapRectTransform.anchoredPosition = new Vector3(a_mapSection.MapStart.transform.localPosition.x - m_mapWidthOffset.x,
