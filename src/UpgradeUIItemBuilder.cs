@@ -21,8 +21,8 @@ public class UpgradeUIItemBuilder : MonoBehaviour
 
         upgradeUIDataItem.TokensOwned = a_upgradeManager.GetTokensOwned();
 
-        int playerLevel = a_gamePlayerService.Data.PlayerLevel + 1;
-        AbstractLevelReward nextLevelReward = a_levelupRewardData.GetLevelReward(playerLevel);
+        int nextLevel = a_gamePlayerService.Data.PlayerLevel + 1;
+        AbstractLevelReward nextLevelReward = a_levelupRewardData.GetLevelReward(nextLevel);
         int tokenCostPerType = nextLevelReward.TokenCostPerType;
         // Null for other reward kinds, which leaves LevelUpRewardItem null.
         DefaultIncrementalLevelReward defaultIncrementalLevelReward = nextLevelReward as DefaultIncrementalLevelReward;
@@ -32,15 +32,15 @@ public class UpgradeUIItemBuilder : MonoBehaviour
         upgradeUIDataItem.LevelUpRewardItem = defaultIncrementalLevelReward != null ? defaultIncrementalLevelReward.GameItemReference : null;
         upgradeUIDataItem.GoldOwned = goldOwned;
         upgradeUIDataItem.GoldCost = nextLevelReward.CoinCost;
-        upgradeUIDataItem.UnlockLevel = playerLevel;
+        upgradeUIDataItem.UnlockLevel = nextLevel;
         upgradeUIDataItem.IsUpgradeReady = a_upgradeManager.IsUpgradeReady(nextLevelReward);
 
         upgradeUIDataItem.ButtonSprite = a_assetVendor.Get<Sprite>(nextLevelReward.ButtonSpriteName);
         string lootItemsMechanicsToolboxPrefabsStringGuid = a_gameConfigService.GameConfig.LootTypeItems.MechanicsToolbox.m_itemID;
         // The toolbox item must be a GCConsumableGameItem, or this cast throws. Its first
         // soft-currency cost is shown as the loot gem cost.
-        GCConsumableGameItem gemLevelReward = (GCConsumableGameItem)a_gameConfigService.GameItemConfig.GetItemData(lootItemsMechanicsToolboxPrefabsStringGuid);
-        upgradeUIDataItem.LootGemCost = gemLevelReward.SoftCurrencyCost[0];
+        GCConsumableGameItem mechanicsToolboxItem = (GCConsumableGameItem)a_gameConfigService.GameItemConfig.GetItemData(lootItemsMechanicsToolboxPrefabsStringGuid);
+        upgradeUIDataItem.LootGemCost = mechanicsToolboxItem.SoftCurrencyCost[0];
 
         // A gem reward already puts its amount into the button text, so it shows no extra gems.
         // These checks compare exact types, so subclasses of GemLevelReward take the other branch.
