@@ -48,8 +48,7 @@ public class UpgradeManager : MonoBehaviour
 
     public UpgradeUIDataItem GetUpgradeItems(UpgradeUIItemBuilder a_upgradeUIItemBuilder, LocalisationData a_localisationData, AssetVendor a_assetVendor, SpriteRepositoryController a_spriteRepositoryController)
     {
-        UpgradeUIDataItem dataItem = a_upgradeUIItemBuilder.GetUpgradeItems(this, m_levelupRewardData, a_localisationData, m_gamePlayerService, m_gameConfigService, a_assetVendor, a_spriteRepositoryController);
-        return dataItem;
+        return a_upgradeUIItemBuilder.GetUpgradeItems(this, m_levelupRewardData, a_localisationData, m_gamePlayerService, m_gameConfigService, a_assetVendor, a_spriteRepositoryController);
     }
 
     /// <summary>
