@@ -26,9 +26,7 @@ public class ScreensManager
     public Screen RemoveScreenFromStack()
     {
         // Pop and Peek throw on an empty stack, so callers need at least one entry.
-        Screen previousScreen = m_stackOfVisitedScreens.Pop();
-        
-        return previousScreen;
+        return m_stackOfVisitedScreens.Pop();
     }
 
     public Screen GetLatestScreenFromStack()
