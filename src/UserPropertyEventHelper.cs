@@ -224,19 +224,19 @@ public class UserPropertyEventHelper : MonoBehaviour
     private void AnalyticsEarnNonConsumable(GCNonConsumableGameItem a_nonConsumableItem, GCGameItemBase a_parentItem)
     {
         string origin = GetItemOrigin(a_parentItem);
-        string nonConsumable = string.Empty;
+        string cosmeticOrigin = string.Empty;
         // cosmetic_origin is filled only when the parent is a RewardConsumable. Otherwise it is
         // sent as an empty string.
         RewardConsumable rewardBox = a_parentItem as RewardConsumable;
         if (rewardBox != null)
         {
-            nonConsumable = rewardBox.Origin;
+            cosmeticOrigin = rewardBox.Origin;
         }
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters.Add("item_name", a_nonConsumableItem.EditorName);
         parameters.Add("item_type", a_nonConsumableItem.ItemType);
         parameters.Add("non_consumable_origin", origin);
-        parameters.Add("cosmetic_origin", nonConsumable);
+        parameters.Add("cosmetic_origin", cosmeticOrigin);
 
         AnalyticsHelper.Instance.LogEvent(AnalyticsHelper.EventName.EARN_NON_CONSUMABLE, parameters);
     }
