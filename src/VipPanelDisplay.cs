@@ -111,7 +111,7 @@ public class VipPanelDisplay : MonoBehaviour
         int index = 0;
         // Levels above the last row are clamped onto the last row. With 30 rows, level 35 gives
         // row index 29.
-        a_playerLevel = (int)Mathf.Clamp(a_playerLevel, 0, m_rewardItemDisplays.Count);
+        a_playerLevel = Mathf.Clamp(a_playerLevel, 0, m_rewardItemDisplays.Count);
 
         AbstractRewardItemDisplay displayItem = m_rewardItemDisplays[a_playerLevel - 1][index];
         // Resetting localPosition after reparenting puts the vehicle exactly on the row's anchor.
@@ -263,12 +263,12 @@ public class VipPanelDisplay : MonoBehaviour
         m_homeButton.SetActive(a_vipOwned && a_fromLevelUp);
     }
 
-    private void OnClaimPressed(VipRewardUIDataItem.RewardItem a_claimRewardType)
+    private void OnClaimPressed(VipRewardUIDataItem.RewardItem a_rewardItem)
     {
         // Without subscribers the press is dropped.
         if(ClaimPressed != null)
         {
-            ClaimPressed(a_claimRewardType);
+            ClaimPressed(a_rewardItem);
         }
     }
 
