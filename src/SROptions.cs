@@ -613,8 +613,7 @@ public class SROptions {
         };
       }
       set {
-        ArraySelection selection = value;
-        m_currentlySelectedKeyIndex = selection.index;
+        m_currentlySelectedKeyIndex = value.index;
         
         // GetValue depends on the selected index, so the panel has to be told to refresh it
         // whenever the selection moves.
