@@ -163,9 +163,9 @@ namespace UnityEngine
             float x = omega * deltaTime;
             float decay = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
             Vector3 change = a_current - a_target;
-            Vector3 temp = Scale(a_currentVelocity + Scale(change, omega), deltaTime);
-            a_currentVelocity = Scale(a_currentVelocity - Scale(temp, omega), decay);
-            Vector3 output = a_target + Scale(change + temp, decay);
+            Vector3 velocityStep = Scale(a_currentVelocity + Scale(change, omega), deltaTime);
+            a_currentVelocity = Scale(a_currentVelocity - Scale(velocityStep, omega), decay);
+            Vector3 output = a_target + Scale(change + velocityStep, decay);
 
             // Never overshoot the target.
             if (Dot(a_target - a_current, output - a_target) > 0f)
