@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The booster jobs: run tracking, the machine, the token refill and the level editor's buttons.
+/// Boosters: run tracking, the machine, the token refill and the level editor's buttons.
 /// </summary>
 public class BoosterTests : GameTest
 {

@@ -15,7 +15,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The boot jobs: ad delays, reminder notifications, notification routing, remote config
+/// Boot: ad delays, reminder notifications, notification routing, remote config
 /// versioning and the load-failure popup.
 /// </summary>
 public class BootJobsTests : GameTest

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The first job: the game starts through GameBoot, and the item rules every job rests on.
+/// The game starts through GameBoot, and the item rules everything else rests on.
 /// </summary>
 public class BootTests : GameTest
 {

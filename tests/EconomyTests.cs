@@ -10,7 +10,7 @@ using Xunit;
 using Property = AnalyticsHelper.BeanUserProperty;
 
 /// <summary>
-/// Economy jobs: the debug panel's awards and tools, the analytics user properties and the purchase records.
+/// Economy: the debug panel's awards and tools, the analytics user properties and the purchase records.
 /// </summary>
 public class EconomyTests : GameTest
 {

@@ -5,7 +5,7 @@ using IxvoVia.DeepLinking;
 using Xunit;
 
 /// <summary>
-/// The order board job: OrderBoardManager on a GameObject with the shipped work orders,
+/// The order board: OrderBoardManager on a GameObject with the shipped work orders,
 /// characters and level-up data, and the rules it rests on.
 /// </summary>
 public class OrderBoardTests : GameTest
