@@ -142,19 +142,19 @@ public class UpgradesTutorialTests : GameTest
         });
         UpgradeManager manager = CreateUpgradeManager();
         UpgradesPanel panel = CreateUpgradesPanel();
-        UpgradeUIDataItem i = null;
+        UpgradeUIDataItem item = null;
         // The item, then the panel's progress, banner (banner, particles, tick, level icon, level text, button) and texts.
         Func<bool, string> show = a_banner =>
         {
-            i = manager.GetUpgradeItems(builder, ScriptableObject.CreateInstance<LocalisationData>(), vendor, repositories);
-            panel.SetItems(i, a_banner);
-            return $"{i.LevelUpGemReward} {i.ExtraGemAmount} {i.IsUpgradeReady} {i.LevelUpRewardItem?.m_itemID} {GetField<Image>(panel, "m_unlockButtonImage").sprite.name}|{Progress(panel)}|"
+            item = manager.GetUpgradeItems(builder, ScriptableObject.CreateInstance<LocalisationData>(), vendor, repositories);
+            panel.SetItems(item, a_banner);
+            return $"{item.LevelUpGemReward} {item.ExtraGemAmount} {item.IsUpgradeReady} {item.LevelUpRewardItem?.m_itemID} {GetField<Image>(panel, "m_unlockButtonImage").sprite.name}|{Progress(panel)}|"
                 + Flags(panel, "m_levelUpBanner", "m_unlockedParticles", "m_tickIcon", "m_levelIcon", "m_levelText", "m_upgradeButton")
                 + string.Concat(new[] { "m_levelText", "m_gemAmount", "m_topButtonText", "m_bottomButtonText" }.Select(f => "|" + GetField<TextMeshProUGUI>(panel, f).text));
         };
 
         Assert.Equal("0 0 False mechanics_toolbox levelup_button_item|0/1- 0/1- 0/1- 0/1- 0/100-|---++-|2|30|UNLOCKS AT|Unlocks a Mechanic's Toolbox and the city", show(true));
-        Assert.Equal("loot_tools_open loot_paint_open", i.ToolboxButtonSprite.name + " " + i.PaintboxButtonSprite.name);
+        Assert.Equal("loot_tools_open loot_paint_open", item.ToolboxButtonSprite.name + " " + item.PaintboxButtonSprite.name);
         // A gem reward's texts show its gems; other rewards' gems are extra.
         Player.Data.PlayerLevel = 3;
         Assert.Equal("20 0 False  levelup_button_gems|0/3- 0/3- 0/3- 0/3- 0/500-|---++-|4|30|UNLOCKS AT|Unlocks 20 gems", show(true));
@@ -169,7 +169,7 @@ public class UpgradesTutorialTests : GameTest
         panel.PurchaseUpgrade += a_item => pressed = a_item;
         panel.UpgradePressed();
         panel.ShowParticleSystems(false);
-        Assert.Same(i, pressed);
+        Assert.Same(item, pressed);
         Assert.False(GetField<GameObject>(panel, "m_unlockedParticles").activeSelf || GetField<Button>(panel, "m_upgradeButton").gameObject.activeSelf);
         Player.Data.PlayerLevel = 5;
         Assert.StartsWith("5 5 False decorators_toolbox levelup_button_item|3/5- 3/5- 3/5- 3/5- 500/1200-|", show(true));
