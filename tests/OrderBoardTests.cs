@@ -66,7 +66,7 @@ public class OrderBoardTests : GameTest
         Assert.Equal(1, UseCount("wo_countryside_01"));
 
         Player.Data.PlayerLevel = 2;
-        OwnSlots(3);
+        OwnSlots(GameConstants.ORDER_BOARD_SLOTS);
         board.FillEmptySlotsWithWorkOrders(m_levels, m_stacks);
         // least-used environment first: the city, then the countryside (tie goes to the first opened)
         Assert.Equal(new[] { "wo_countryside_01", "wo_city_01", "wo_countryside_02" }, Slots.Select(s => s.WorkOrderId));
@@ -121,7 +121,7 @@ public class OrderBoardTests : GameTest
         board.FillEmptySlotsWithWorkOrders(m_levels, m_stacks);
         Assert.True(Slots[1].IsEmpty());
 
-        OwnSlots(3);
+        OwnSlots(GameConstants.ORDER_BOARD_SLOTS);
         board.FillEmptySlotsWithWorkOrders(m_levels, m_stacks, true);
         // nothing on the board: the tie goes to the first opened environment
         Assert.Equal(new[] { "", "wo_countryside_02", "" }, Slots.Select(s => s.WorkOrderId));
